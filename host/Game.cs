@@ -122,21 +122,19 @@ namespace Host
             return null;
         }
 
-        /// <summary>Puts the player within reach of the object, facing it, in place of walking there.</summary>
+        /// <summary>Puts the player within reach of the object, in front of it and facing it, in place of walking there.</summary>
         void Aim(string name)
         {
             var body = Player;
             var target = Find(name);
             if (body is null || target is null) { if (body is null) PlayerLoop.Say("There is no player in this level."); return; }
             Transform eye = PlayerLoop.Objects.First(o => o.tag == "MainCamera" && o.transform.parent == body.transform).transform;
-            Vector3 t = target.transform.position, away = eye.position - t;
-            away.y = 0;
-            if (away.magnitude < 0.01f) away = body.transform.forward * -1;
-            away.y = 0;
-            away = away.normalized * 1.5f;
-            var stand = new Vector3(t.x + away.x, eye.position.y, t.z + away.z);
+            Vector3 t = target.transform.position, front = target.transform.forward;
+            front.y = 0;
+            front = front.normalized * 1.5f;
+            var stand = new Vector3(t.x - front.x, eye.position.y, t.z - front.z);
             body.transform.position += stand - eye.position;
-            body.transform.rotation = Quaternion.Euler(0, (float)Math.Atan2(-away.x, -away.z) * Mathf.Rad2Deg, 0);
+            body.transform.rotation = Quaternion.Euler(0, (float)Math.Atan2(front.x, front.z) * Mathf.Rad2Deg, 0);
             eye.localEulerAngles = new Vector3(-(float)Math.Atan2(t.y - stand.y, 1.5f) * Mathf.Rad2Deg, 0, 0);
             Frame(NoTouch);
         }

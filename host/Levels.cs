@@ -50,6 +50,13 @@ namespace Host
         static T Add<T>(this GameObject o) where T : Component => o.AddComponent<T>();
         static Collider collider(this GameObject o) => o.GetComponent<Collider>();
 
+        /// <summary>Turns an object's front, where the player stands to use it, towards -z turned by the angle.</summary>
+        static GameObject Facing(this GameObject o, float yaw)
+        {
+            o.transform.rotation = Quaternion.Euler(0, yaw, 0);
+            return o;
+        }
+
         /// <summary>Named clips of plain lengths; the first is the default clip.</summary>
         static Animation Anim(this GameObject o, params (string name, float length)[] clips)
         {
@@ -202,7 +209,7 @@ namespace Host
             camera2.Add<Camera>().enabled = false;
             Clip(camera2.Add<Animation>(), "runCamera", 5, Calls("Som", 0.5f, 0), Calls("PararSom", 4.5f));
             camera2.Audio("footsteps");
-            camera2.Add<SoundsPlay>().sound = new[] { Sound("running steps", 4) };
+            camera2.Add<SoundsPlay>().sound = new[] { Sound("running steps", 10) };
 
             var ghost = Obj("ghost", V(50, 1, 20));
             ghost.Anim(("tuto", 2.5f));
@@ -237,10 +244,10 @@ namespace Host
             for (int i = 1; i <= 3; i++) Thing("cela" + i, "Analisavel", V(-8, 1.4f, 4 * i), 0.8f);
             Thing("Fork", "Coletavel", V(-9.6f, 1.2f, 12), 0.15f, true);
             Thing("KeyEscadas1", "Coletavel", V(-4, 0.6f, 14), 0.2f, true).Anim(("Arrastado", 1));
-            var stairsDoor = Thing("Stairs1Door", "Coletavel", V(12, 1.4f, 8));
+            var stairsDoor = Thing("Stairs1Door", "Coletavel", V(12, 1.4f, 8)).Facing(90);
             stairsDoor.Anim(("DoorStairsOpening", 2));
             stairsDoor.Audio("door");
-            Thing("Stairs1Door2", "Coletavel", V(84, 1.4f, 8));
+            Thing("Stairs1Door2", "Coletavel", V(84, 1.4f, 8)).Facing(90);
 
             // The stairs run from x 13 to 82 along z 8; the scare's two marks wait out of sight above them.
             var behind = Thing("behind", "Escada", V(0, 999, 8), 0.8f);
@@ -362,7 +369,7 @@ namespace Host
             foreach (var at in new[] { V(20, 1, 0), V(20, 1, -8), V(26, 1, -4) }) Thing("SpawnPoint", "SpawnPoint", at, 1.5f).collider().isTrigger = true;
 
             // The way out.
-            Thing("DorrExit", "Coletavel", V(30, 1.4f, 20)).Anim(("OpenDoorExit", 2));
+            Thing("DorrExit", "Coletavel", V(30, 1.4f, 20)).Facing(90).Anim(("OpenDoorExit", 2));
             Thing("saida", "Untagged", V(33, 1, 20), 1).collider().isTrigger = true;
         }
     }

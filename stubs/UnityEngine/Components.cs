@@ -89,7 +89,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            PlayerLoop.Say($"[sound] {name} plays {clip?.name}{(loop ? " (looping)" : "")}");
+            PlayerLoop.Say($"[sound] {name} plays {clip?.name}");
             started = Time.time;
         }
 
