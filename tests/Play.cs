@@ -19,7 +19,7 @@ public sealed class Play : IDisposable
         PlayerLoop.Output = PlayerLoop.Errors = seen;
         PlayerPrefs.path = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
         CharacterMotor.canControl = touchLook.canLook = true;
-        MenuGame.adOff = false;
+        MenuGame.adOff = AdMobUnityPlugin.adsShown = false;
         Game = new Game(level);
     }
 
@@ -30,6 +30,9 @@ public sealed class Play : IDisposable
         foreach (var line in lines) Game.Do(line);
         return seen.ToString();
     }
+
+    /// <summary>Puts the player in front of each object in turn and touches the centre button over the crosshair.</summary>
+    public string Use(params string[] names) => Do(names.SelectMany(n => new[] { "aim " + n, "touch 400 240" }).ToArray());
 
     public static GameObject Obj(string name) => PlayerLoop.Objects.First(o => o.name == name);
     public static T Get<T>(string name) where T : Component => Obj(name).GetComponent<T>();
