@@ -26,6 +26,11 @@ public class Cena1Tests
         play.Do("drag 600 300 -360 0", "hold LEFT 0.5");
         Assert.Equal(0, body.position.x, 2);
         Assert.InRange(body.position.z, 8, 9);
+
+        play.Do("key Space");
+        Assert.True(body.position.y > 1);
+        play.Do("wait 1");
+        Assert.Equal(1, body.position.y, 3);
     }
 
     [Fact]

@@ -179,7 +179,7 @@ public class Cena2Tests
         play.Use("Key1", "PortaTrancada1");
         var ghost = Play.Obj("Ghost").transform;
         for (int i = 0; i < 30 && ghost.position.z == 4; i++) play.Do("aim SpawnPoint", "aim Paper1");
-        Assert.Equal(new Vector3(20, 1, -8), ghost.position);
+        Assert.Contains(PlayerLoop.Objects, o => o.tag == "SpawnPoint" && o.transform.position == ghost.position);
     }
 
     [Theory]

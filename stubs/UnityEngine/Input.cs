@@ -40,9 +40,9 @@ namespace UnityEngine
         public static Vector3 mousePosition => mouse;
         public static bool anyKey => current.Length > 0 || keys.Length > 0;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetButton(string buttonName) => buttonName == "Jump" ? keys.Contains(KeyCode.Space) : current.Length > 0;
+        public static bool GetButton(string buttonName) => buttonName == "Jump" ? keys.Contains(KeyCode.Space) : buttonName == "Fire1" && current.Length > 0;
         public static bool GetButtonDown(string buttonName) =>
-            buttonName == "Jump" ? keys.Contains(KeyCode.Space) : current.Any(t => t.phase == TouchPhase.Began);
+            buttonName == "Jump" ? keys.Contains(KeyCode.Space) : buttonName == "Fire1" && current.Any(t => t.phase == TouchPhase.Began);
     }
 
     public static class GUI
