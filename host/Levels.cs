@@ -28,7 +28,7 @@ namespace Host
             {
                 case "Nuclear": Nuclear(); break;
                 case "Menu": Menu(); break;
-                case "Cena1": Cena1(started); break;
+                case "Cena1": Cena1(); break;
                 case "Cena2": Cena2(started); break;
             }
             return () => started.ForEach(a => a());
@@ -112,8 +112,7 @@ namespace Host
             cam.Add<Camera>();
             var menu = Obj("menu", V(0, 1, 0));
             string[] items = { "NewGame", "Continue", "Credits", "Achievements", "Quit" };
-            for (int i = 0; i < items.Length; i++) Thing(items[i], "Untagged", V(0, 1.5f - 0.75f * i, 0), 0.3f, parent: menu.transform);
-            var continueItem = PlayerLoop.Objects.First(o => o.name == "Continue");
+            var continueItem = items.Select((name, i) => Thing(name, "Untagged", V(0, 1.5f - 0.75f * i, 0), 0.3f, parent: menu.transform)).ToArray()[1];
             continueItem.SetActive(false);
             var m = cam.Add<MenuGame>();
             m.menu = menu.transform;
@@ -194,7 +193,7 @@ namespace Host
             return new[] { torch.transform, light.transform, fire.transform };
         }
 
-        static void Cena1(List<Action> started)
+        static void Cena1()
         {
             // The tutorial overlay lies over the whole screen, so it takes a touch before anything under it.
             var tut = Obj("tut", V(0, 0, 0));
