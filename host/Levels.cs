@@ -234,7 +234,7 @@ namespace Host
             g.torcha = Torch(p, false);
             g.ghost = ghost.transform;
 
-            var jail = Thing("JailDoor", "Coletavel", V(0, 1.4f, 2));
+            var jail = Thing("JailDoor", "Coletavel", V(0, 1.4f, 3));
             jail.Anim(("JailDoorBreaking", 0.5f), ("JailDoorFalling", 1));
             jail.Audio("door");
             Thing("TochaApagada", "Coletavel", V(-4, 1.2f, 4), 0.3f);
@@ -295,17 +295,18 @@ namespace Host
             c.crazyChair = crazy.transform;
             Thing("WaterinTube", "Coletavel", V(10, 1.1f, 4)).Anim(("WaterDown", 2));
 
-            // Doors: three that open and close, two locked ones, and the ghost door.
+            // Doors: three that open and close, and two locked ones that open like them once unlocked.
             var doors = new List<Transform>();
+            var houseDoor = new[] { ("PortaCasaAbrindo", 1f), ("PortaCasaFechando", 1f) };
             foreach (var at in new[] { V(3, 1.4f, 6), V(-3, 1.4f, 6), V(6, 1.4f, 12) })
             {
                 var door = Thing("PortaFechada", "Coletavel", at);
-                door.Anim(("PortaCasaAbrindo", 1), ("PortaCasaFechando", 1));
+                door.Anim(houseDoor);
                 door.Audio("door");
                 doors.Add(door.transform);
             }
-            Thing("PortaTrancada1", "Coletavel", V(0, 1.4f, 10)).Audio("door");
-            Thing("PortaTrancada2", "Coletavel", V(-6, 1.4f, 12)).Audio("door");
+            Thing("PortaTrancada1", "Coletavel", V(0, 1.4f, 10)).Audio("door").gameObject.Anim(houseDoor);
+            Thing("PortaTrancada2", "Coletavel", V(-6, 1.4f, 12)).Audio("door").gameObject.Anim(houseDoor);
 
             // The ritual: five pedestals, four parts and the eye, and the five energy fields.
             string[] pedestals = { "PedestalNariz", "PedestalOrelha", "PedestalLingua", "PedestalDedo", "PedestalOlho" };
@@ -339,6 +340,7 @@ namespace Host
             noise.loop = true;
             started.Add(noise.Play);
             var ga = ghostDoor.Anim(("PortaGhost", 2), ("LightPiscando", 1));
+            ghostDoor.Anim(houseDoor);
             Clip(ga, "GhostKilling", 2, Calls("matarPlayer", 1.5f));
             Clip(ga, "SumirFantasmsa", 2, Calls("destruirFantasma", 2));
             var lg = ghostDoor.Add<LightGhostScript>();
@@ -346,7 +348,8 @@ namespace Host
             lg.isLight = lg.isGhost = true;
             lg.toyInput = babyInput.transform;
             lg.ghosts = Enumerable.Range(1, 3).Select(i => Obj("Ghost" + i, V(-7 + i, 1, -15)).transform).ToArray();
-            lg.babySounds = Enumerable.Range(1, 2).Select(i => Obj("BabyCry" + i, V(-9 + 2 * i, 1, -6)).transform).ToArray();
+            lg.babySounds = Enumerable.Range(1, 2).Select(i => Obj("BabyCry" + i, V(-9 + 2 * i, 1, -6)))
+                .Select(o => { var cry = o.Audio("baby crying", 3); cry.loop = true; started.Add(cry.Play); return o.transform; }).ToArray();
 
             // The haunted house: the doors that move by themselves and the ghost that follows the player.
             var follower = Obj("Ghost", V(20, 1, 4));

@@ -109,12 +109,13 @@ public class Cena1Tests
     public void WakingUpClearsTheFogShowsTheTutorialAndATouchClosesItOnlyAfterItsTimer()
     {
         using var play = new Play("Cena1");
-        string intro = play.Do("wait 9");
+        string intro = play.Do("wait 3", "touch 400 240", "wait 6");
         Assert.Contains("[text] FeedbackText: Wake up..... WAKE UP", intro);
         Assert.Contains("[text] FeedbackText: There is no more time.......", intro);
         Assert.Contains("[object] tut activated", intro);
         Assert.True(RenderSettings.fogDensity <= 0);
         Assert.True(CharacterMotor.canControl && touchLook.canLook);
+        Assert.DoesNotContain("[error]", intro);
 
         play.Do("touch 400 240");
         Assert.True(Play.Obj("tut").activeInHierarchy);

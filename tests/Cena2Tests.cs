@@ -32,6 +32,9 @@ public class Cena2Tests
         Assert.Contains("I feel some kind of energy leaving", unlocked);
         Assert.Equal(2, Fields);
         Assert.True(Play.Get<DoorScript>("Player").follow);
+        string opened = play.Do("touch 400 240");
+        Assert.Contains("[anim] PortaFechada plays PortaCasaAbrindo", opened);
+        Assert.DoesNotContain("[error]", unlocked + opened);
 
         using var menu = new Play("Menu", PlayerPrefs.path);
         Assert.Contains("[object] Continue activated", menu.Do("wait 0.1"));
@@ -146,9 +149,14 @@ public class Cena2Tests
     public void WithThePowerOnTheGhostDoorIsADoorThatBlinksAndTheToyMakesTheGhostsVanish()
     {
         using var play = new Play("Cena2");
+        Assert.True(Play.Get<AudioSource>("BabyCry1").isPlaying);
         string on = PowerOn(play);
         Assert.Contains("[object] PortaGhost renamed PortaFechada", on);
         Assert.Contains("plays LightPiscando", on);
+        string opened = play.Do("aim BabyInput") + play.Use("PortaFechada");
+        Assert.Contains("[object] PortaFechada renamed PortaAberta", opened);
+        Assert.Contains("[anim] PortaFechada plays PortaCasaAbrindo", opened);
+        Assert.DoesNotContain("[error]", opened);
         string toy = play.Use("Brinquedinho", "BabyInput") + play.Do("wait 2.1");
         Assert.Contains("[anim] PortaFechada plays SumirFantasmsa", toy);
         Assert.Contains("[object] Ghost1 destroyed", toy);
