@@ -258,6 +258,14 @@ namespace Host
 
         static void Cena2(List<Action> started)
         {
+            // A sound that loops from the level's start, as a source that plays on awake.
+            void Looping(GameObject o, string clip)
+            {
+                var s = o.Audio(clip, 3);
+                s.loop = true;
+                started.Add(s.Play);
+            }
+
             var p = BuildPlayer();
             p.spawn.Audio("scream");
             var c = p.cam.Add<Cena2>();
@@ -336,9 +344,7 @@ namespace Host
 
             // The ghost door, its ghosts and the baby's cries; the light blinks on it while the power is on.
             var ghostDoor = Thing("PortaGhost", "Coletavel", V(-6, 1.4f, -12));
-            var noise = ghostDoor.Audio("weird noise", 3);
-            noise.loop = true;
-            started.Add(noise.Play);
+            Looping(ghostDoor, "weird noise");
             var ga = ghostDoor.Anim(("PortaGhost", 2), ("LightPiscando", 1));
             ghostDoor.Anim(houseDoor);
             Clip(ga, "GhostKilling", 2, Calls("matarPlayer", 1.5f));
@@ -349,7 +355,7 @@ namespace Host
             lg.toyInput = babyInput.transform;
             lg.ghosts = Enumerable.Range(1, 3).Select(i => Obj("Ghost" + i, V(-7 + i, 1, -15)).transform).ToArray();
             lg.babySounds = Enumerable.Range(1, 2).Select(i => Obj("BabyCry" + i, V(-9 + 2 * i, 1, -6)))
-                .Select(o => { var cry = o.Audio("baby crying", 3); cry.loop = true; started.Add(cry.Play); return o.transform; }).ToArray();
+                .Select(o => { Looping(o, "baby crying"); return o.transform; }).ToArray();
 
             // The haunted house: the doors that move by themselves and the ghost that follows the player.
             var follower = Obj("Ghost", V(20, 1, 4));
