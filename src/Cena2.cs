@@ -76,8 +76,8 @@ public class Cena2 : MonoBehaviour
             ritualCount = 7;
         }
         // Four correct body parts on pedestals bring the count to 4; moving it to 5 makes this
-        // removal and message run only once. If the eye is placed first the count jumps to 6 and
-        // this step is skipped.
+        // removal and message run only once. If the eye is placed first it removes this field
+        // itself and the count jumps to 6, so this step is skipped.
         if (ritualCount == 4)
         {
             UnityEngine.Object.Destroy(energyFields[3].gameObject);
@@ -153,6 +153,7 @@ public class Cena2 : MonoBehaviour
                     HoldingItem.GetComponent<Collider>().isTrigger = false;
                     HoldingItem.transform.parent = null;
                     HoldingItem = spawnItensPoint;
+                    break;
                 }
             }
         }
@@ -340,7 +341,9 @@ public class Cena2 : MonoBehaviour
             HoldingItem.transform.rotation = objeto.transform.rotation;
             HoldingItem.transform.parent = null;
             HoldingItem = spawnItensPoint;
-            // The eye finishes the ritual no matter how many parts are already placed.
+            // The eye finishes the ritual no matter how many parts are already placed; before the
+            // fourth part it also removes the field those parts would have removed.
+            if (ritualCount < 4) UnityEngine.Object.Destroy(energyFields[3].gameObject);
             ritualCount = 6;
             textTimer = textTimerReset + 2;
             FeedbackText.text = "I feel all the energies disappearing.\nMaybe I can leave now.";
@@ -361,7 +364,7 @@ public class Cena2 : MonoBehaviour
             objeto.GetComponent<AudioSource>().clip = sounds[4];
             objeto.GetComponent<AudioSource>().Play();
             ((DoorScript)Body.GetComponent(typeof(DoorScript))).follow = true;
-            // The Key1 door removes fields 0 to 2; fields 3 and 4 fall to ritualCount in Update.
+            // The Key1 door removes fields 0 to 2; fields 3 and 4 fall to the ritual.
             UnityEngine.Object.Destroy(energyFields[0].gameObject);
             UnityEngine.Object.Destroy(energyFields[1].gameObject);
             UnityEngine.Object.Destroy(energyFields[2].gameObject);
@@ -567,7 +570,7 @@ public class Cena2 : MonoBehaviour
                     thefuse.transform.position = position;
                     thefuse.GetComponent<Rigidbody>().AddForce(Vector3.forward * -50);
                     energyLight = true;
-                    eneryBox.GetComponent<AudioSource>().Stop();
+                    if (eneryBox != null) eneryBox.GetComponent<AudioSource>().Stop();
                 }
             }
         }

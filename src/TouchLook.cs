@@ -62,18 +62,18 @@ public class touchLook : MonoBehaviour {
 				// it ends.
 				if(!touched)
 				if(!(touch.position.x<Screen.width*0.35f)) { 
-					touchID = i;
+					touchID = touch.fingerId;
 					touched = true;
 				}
 				if (touch.phase == TouchPhase.Ended)
-				if (i == touchID) {
+				if (touch.fingerId == touchID) {
 						touched = false;
-						// 100 is outside any real touch index, so no finger matches until a new
+						// 100 is outside any real finger id, so no finger matches until a new
 						// look touch is taken.
 						touchID = 100;
 				}
 				if (touch.phase == TouchPhase.Moved)
-				if(touched) {
+				if(touched && touch.fingerId == touchID) {
 					Vector2 delta = Input.touches [i].deltaPosition;
 					float rotationX = delta.x * sensitivityX * Time.deltaTime;
 					// Drag is negated unless inverted, so the view moves opposite the finger by

@@ -64,6 +64,14 @@ public class Cena1Tests
         Assert.Equal(350, Play.Obj("Main Camera").transform.localEulerAngles.x, 1);
         play.Do("drag 100 300 100 40");
         Assert.Equal(335, Play.Obj("Player").transform.eulerAngles.y, 1);
+
+        // A finger moving on the left while a look finger rests on the right, under a lower index.
+        Input.SetFrame(new[] { new Touch { position = new Vector2(600, 300), fingerId = 1 } });
+        PlayerLoop.Frame();
+        Input.SetFrame(new[] { new Touch { position = new Vector2(100, 300), phase = TouchPhase.Moved, deltaPosition = new Vector2(100, 40) },
+            new Touch { position = new Vector2(600, 300), phase = TouchPhase.Stationary, fingerId = 1 } });
+        PlayerLoop.Frame();
+        Assert.Equal(335, Play.Obj("Player").transform.eulerAngles.y, 1);
     }
 
     [Fact]

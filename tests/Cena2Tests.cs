@@ -76,7 +76,7 @@ public class Cena2Tests
         using var play = new Play("Cena2");
         Assert.Contains("I feel all the energies disappearing.", play.Use("DeadGuyEye", "PedestalOlho") + play.Do("wait 0.1"));
         Assert.Equal(7, Scene.ritualCount);
-        Assert.Equal(4, Fields);
+        Assert.Equal(3, Fields);
         Assert.DoesNotContain(PlayerLoop.Objects, o => o.name == "PedestalOlho");
     }
 
