@@ -29,7 +29,7 @@ public class Cena2 : MonoBehaviour
     public Transform[] torcha;
     public Transform thefuse;
     public int ritualCount;
-    private Transform eneryBox;
+    private Transform energyBox;
     public AudioClip[] sounds;
     public Transform Grapics;
     public Transform luzEyeDoor;
@@ -139,8 +139,8 @@ public class Cena2 : MonoBehaviour
                 HoldingItem.transform.position = spawnItensPoint.transform.position;
                 HoldingItem.transform.rotation = spawnItensPoint.transform.rotation;
             }
-            int num = Input.touchCount;
-            for (int i = 0; i < num; i++)
+            int touchCount = Input.touchCount;
+            for (int i = 0; i < touchCount; i++)
             {
                 Touch touch = Input.GetTouch(i);
                 // Only touches that begin on the drop button count, so holding a finger there
@@ -415,7 +415,7 @@ public class Cena2 : MonoBehaviour
                 objeto.GetComponent<AudioSource>().Play();
                 // The box is kept so the eye pickup can stop its hum later; it is only set once
                 // the fuse goes in.
-                eneryBox = objeto.transform;
+                energyBox = objeto.transform;
             }
         if (objeto.name == "BabyInput" && !(HoldingItem.name == "Brinquedinho"))
         {
@@ -570,7 +570,7 @@ public class Cena2 : MonoBehaviour
                     thefuse.transform.position = position;
                     thefuse.GetComponent<Rigidbody>().AddForce(Vector3.forward * -50);
                     energyLight = true;
-                    if (eneryBox != null) eneryBox.GetComponent<AudioSource>().Stop();
+                    if (energyBox != null) energyBox.GetComponent<AudioSource>().Stop();
                 }
             }
         }
