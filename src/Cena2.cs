@@ -72,7 +72,7 @@ public class Cena2 : MonoBehaviour
         // moves to 7 so it never repeats.
         if (ritualCount == 6)
         {
-            UnityEngine.Object.Destroy(energyFields[4].gameObject);
+            Destroy(energyFields[4].gameObject);
             ritualCount = 7;
         }
         // Four correct body parts on pedestals bring the count to 4; moving it to 5 makes this
@@ -80,7 +80,7 @@ public class Cena2 : MonoBehaviour
         // itself and the count jumps to 6, so this step is skipped.
         if (ritualCount == 4)
         {
-            UnityEngine.Object.Destroy(energyFields[3].gameObject);
+            Destroy(energyFields[3].gameObject);
             textTimer = textTimerReset + 2;
             FeedbackText.text = "I feel an energy vanishing, maybe the house is loosing power.";
             ritualCount = 5;
@@ -343,12 +343,12 @@ public class Cena2 : MonoBehaviour
             HoldingItem = spawnItensPoint;
             // The eye finishes the ritual no matter how many parts are already placed; before the
             // fourth part it also removes the field those parts would have removed.
-            if (ritualCount < 4) UnityEngine.Object.Destroy(energyFields[3].gameObject);
+            if (ritualCount < 4) Destroy(energyFields[3].gameObject);
             ritualCount = 6;
             textTimer = textTimerReset + 2;
             FeedbackText.text = "I feel all the energies disappearing.\nMaybe I can leave now.";
             // The object destroyed here is the eye pedestal, not the eye itself.
-            UnityEngine.Object.Destroy(objeto.gameObject);
+            Destroy(objeto.gameObject);
         }
         if (objeto.name == "PortaTrancada1" && !(HoldingItem.name == "Key1"))
         {
@@ -363,11 +363,11 @@ public class Cena2 : MonoBehaviour
             FeedbackText.text = "UNLOCKED";
             objeto.GetComponent<AudioSource>().clip = sounds[4];
             objeto.GetComponent<AudioSource>().Play();
-            ((DoorScript)Body.GetComponent(typeof(DoorScript))).follow = true;
+            Body.GetComponent<DoorScript>().follow = true;
             // The Key1 door removes fields 0 to 2; fields 3 and 4 fall to the ritual.
-            UnityEngine.Object.Destroy(energyFields[0].gameObject);
-            UnityEngine.Object.Destroy(energyFields[1].gameObject);
-            UnityEngine.Object.Destroy(energyFields[2].gameObject);
+            Destroy(energyFields[0].gameObject);
+            Destroy(energyFields[1].gameObject);
+            Destroy(energyFields[2].gameObject);
             textTimer = textTimerReset + 2;
             FeedbackText.text = "I feel some kind of energy leaving";
             objeto.gameObject.name = "PortaFechada";
@@ -474,10 +474,9 @@ public class Cena2 : MonoBehaviour
                 Body.transform.LookAt(new Vector3(11.40058f, Body.transform.position.y, 9.863174f));
                 // After one short wait the pitch is zeroed so the camera looks level at the scene.
                 yield return new WaitForSeconds(0.01f);
-                int num2 = 0;
                 Quaternion rotation = this.transform.rotation;
                 Vector3 eulerAngles = rotation.eulerAngles;
-                eulerAngles.x = num2;
+                eulerAngles.x = 0;
                 rotation.eulerAngles = eulerAngles;
                 this.transform.rotation = rotation;
             }
@@ -564,9 +563,8 @@ public class Cena2 : MonoBehaviour
                     lightOn = false;
                     thefuse.GetComponent<Rigidbody>().isKinematic = false;
                     thefuse.GetComponent<Collider>().isTrigger = false;
-                    float num = thefuse.transform.position.z - 1;
                     Vector3 position = thefuse.transform.position;
-                    position.z = num;
+                    position.z = thefuse.transform.position.z - 1;
                     thefuse.transform.position = position;
                     thefuse.GetComponent<Rigidbody>().AddForce(Vector3.forward * -50);
                     energyLight = true;
@@ -609,10 +607,9 @@ public class Cena2 : MonoBehaviour
             Body.transform.LookAt(new Vector3(objeto.transform.position.x, Body.transform.position.y, objeto.transform.position.z));
             // The short wait lets the body turn towards her before the camera pitch is zeroed.
             yield return new WaitForSeconds(0.01f);
-            int num = 0;
             Quaternion rotation = this.transform.rotation;
             Vector3 eulerAngles = rotation.eulerAngles;
-            eulerAngles.x = num;
+            eulerAngles.x = 0;
             rotation.eulerAngles = eulerAngles;
             this.transform.rotation = rotation;
             objeto.transform.parent.GetComponent<Animation>().Play("Atacar");
@@ -624,7 +621,7 @@ public class Cena2 : MonoBehaviour
             // later.
             yield return new WaitForSeconds(objeto.GetComponent<Animation>().clip.length - 0.8f);
             morte = true;
-            UnityEngine.Object.Destroy(objeto.gameObject, 1);
+            Destroy(objeto.gameObject, 1);
         }
         if (objeto.name == "Energy")
         {

@@ -352,9 +352,8 @@ public class GuiScript : MonoBehaviour
 		if (objeto.name == "behind") {
 			CharacterMotor.canControl = false;
 			lookedBehind = true;
-			int v = 8;
 			Vector3 p = Body.transform.position;
-			p.z = v;
+			p.z = 8;
 			Body.transform.position = p;
 		}
 		// Facing front after looking back plays the ghost kill: the ghost is set 1.5 units to the
@@ -364,24 +363,20 @@ public class GuiScript : MonoBehaviour
 			mover = false;
 			Body.transform.LookAt(new Vector3(objeto.transform.position.x, Body.transform.position.y, objeto.transform.position.z));
 			yield return new WaitForSeconds (.01f);
-			int i = -10;
 			Quaternion q = transform.rotation;
 			Vector3 v = q.eulerAngles;
-			v.x = i;
+			v.x = -10;
 			q.eulerAngles = v;
 			transform.rotation = q;
-			float a = transform.position.x + 1.5f;
-			Vector3 ab = ghost.position;
-			ab.x = a;
-			ghost.position = ab;
-			float aq = transform.position.y - 1.7f;
-			Vector3 ac = ghost.position;
-			ac.y = aq;
-			ghost.position = ac;
-			float aqw = transform.position.z;
-			Vector3 a1 = ghost.position;
-			a1.z = aqw;
-			ghost.position = a1;
+			Vector3 ghostPosition = ghost.position;
+			ghostPosition.x = transform.position.x + 1.5f;
+			ghost.position = ghostPosition;
+			ghostPosition = ghost.position;
+			ghostPosition.y = transform.position.y - 1.7f;
+			ghost.position = ghostPosition;
+			ghostPosition = ghost.position;
+			ghostPosition.z = transform.position.z;
+			ghost.position = ghostPosition;
 			yield return new WaitForSeconds (.01f);
 			ghost.transform.LookAt(new Vector3(Body.transform.position.x, objeto.transform.position.y, Body.transform.position.z));
 			ghost.animation.Play("tuto");

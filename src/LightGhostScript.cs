@@ -30,9 +30,8 @@ public class LightGhostScript : MonoBehaviour
 			if (Player.GetComponent<Cena2> ().lightOn) {
 				transform.name = "PortaFechada";
 				audio.loop = false;
-				int v = 999;
 				Vector3 p = ghosts[2].transform.position;
-				p.y = v;
+				p.y = 999;
 				ghosts[2].transform.position = p;
 			}
 			if (Player.GetComponent<Cena2> ().lightOn == false) transform.name = "PortaGhost";
