@@ -87,21 +87,21 @@ public class Cena2 : MonoBehaviour
         }
         // Movement is only ever switched off here; nothing in this class gives control back once
         // mover is false.
-        if (!(mover)) CharacterMotor.canControl = false;
+        if (!mover) CharacterMotor.canControl = false;
         if (morte)
         {
             // The death animation starts only on the first frame, while fogPower is still 0.
-            if (!(fogPower > 0)) GetComponent<Animation>().Play("Death");
+            if (fogPower <= 0) GetComponent<Animation>().Play("Death");
             // At 0.05 per second the fog density passes 1 after about 20 seconds, and the scene
             // then reloads.
             fogPower += 0.05f * Time.deltaTime;
             RenderSettings.fogDensity = fogPower;
-            if (!(fogPower <= 1)) Application.LoadLevel("Cena2");
+            if (fogPower > 1) Application.LoadLevel("Cena2");
         }
         // The lighting state is re-applied once per second rather than every frame, so a change to
         // lightOn can take up to a second to show.
         timerToLightOn += 1 * Time.deltaTime;
-        if (!(timerToLightOn < 1))
+        if (timerToLightOn >= 1)
         {
             if (lightOn)
             {
@@ -127,7 +127,7 @@ public class Cena2 : MonoBehaviour
         if (HoldingItem == null) HoldingItem = spawnItensPoint;
         textTimer -= 1 * Time.deltaTime;
         TextoFala();
-        if (!(textTimer >= 0)) FeedbackText.text = " ";
+        if (textTimer < 0) FeedbackText.text = " ";
         // A child under the spawn point means something is held; each frame it is pinned to the
         // hold point, and physics is disabled so it does not fall or push the player.
         if (spawnItensPoint.transform.childCount > 0)
@@ -241,7 +241,7 @@ public class Cena2 : MonoBehaviour
         if (objeto.name == "WaterinTube") objeto.GetComponent<Animation>().CrossFade("WaterDown");
         // An unlocked door is renamed to PortaFechada after the open checks have run, so opening
         // it takes a further tap.
-        if (objeto.name == "PortaTrancada2" && !(HoldingItem.name == "Key2"))
+        if (objeto.name == "PortaTrancada2" && HoldingItem.name != "Key2")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "LOCKED";
@@ -256,7 +256,7 @@ public class Cena2 : MonoBehaviour
             objeto.GetComponent<AudioSource>().clip = sounds[0];
             objeto.GetComponent<AudioSource>().Play();
         }
-        if (objeto.name == "PedestalNariz" && !(HoldingItem.name == "nose"))
+        if (objeto.name == "PedestalNariz" && HoldingItem.name != "nose")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "It's a pedestal.\nIt says 'We feel it is in the air.'";
@@ -276,7 +276,7 @@ public class Cena2 : MonoBehaviour
             HoldingItem = spawnItensPoint;
             ritualCount = ritualCount + 1;
         }
-        if (objeto.name == "PedestalOrelha" && !(HoldingItem.name == "ear"))
+        if (objeto.name == "PedestalOrelha" && HoldingItem.name != "ear")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "It's a pedestal.\nIt says 'The song makes me relax.'";
@@ -293,7 +293,7 @@ public class Cena2 : MonoBehaviour
             HoldingItem = spawnItensPoint;
             ritualCount = ritualCount + 1;
         }
-        if (objeto.name == "PedestalLingua" && !(HoldingItem.name == "lingua"))
+        if (objeto.name == "PedestalLingua" && HoldingItem.name != "lingua")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "It's a pedestal.\nIt says 'We taste the flavor of the ingredients.'";
@@ -310,7 +310,7 @@ public class Cena2 : MonoBehaviour
             HoldingItem = spawnItensPoint;
             ritualCount = ritualCount + 1;
         }
-        if (objeto.name == "PedestalDedo" && !(HoldingItem.name == "finger"))
+        if (objeto.name == "PedestalDedo" && HoldingItem.name != "finger")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "It's a pedestal.\nIt says 'We touch, we feel.'";
@@ -327,7 +327,7 @@ public class Cena2 : MonoBehaviour
             HoldingItem = spawnItensPoint;
             ritualCount = ritualCount + 1;
         }
-        if (objeto.name == "PedestalOlho" && !(HoldingItem.name == "DeadGuyEye"))
+        if (objeto.name == "PedestalOlho" && HoldingItem.name != "DeadGuyEye")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "It's a pedestal.\nIt says 'You can only feel what is in front of you.'";
@@ -350,7 +350,7 @@ public class Cena2 : MonoBehaviour
             // The object destroyed here is the eye pedestal, not the eye itself.
             Destroy(objeto.gameObject);
         }
-        if (objeto.name == "PortaTrancada1" && !(HoldingItem.name == "Key1"))
+        if (objeto.name == "PortaTrancada1" && HoldingItem.name != "Key1")
         {
             textTimer = textTimerReset;
             FeedbackText.text = "LOCKED";
@@ -374,12 +374,12 @@ public class Cena2 : MonoBehaviour
         }
         // The exit door needs both the eye in hand and the power on; the four branches cover each
         // combination.
-        if (objeto.name == "DorrExit" && !(HoldingItem.name == "DeadGuyEye") && !lightOn)
+        if (objeto.name == "DorrExit" && HoldingItem.name != "DeadGuyEye" && !lightOn)
         {
             textTimer = textTimerReset + 4;
             FeedbackText.text = "Hum, it is kind of a lock. It seems an eye scaner.\nLooks like it is off.";
         }
-        else if (objeto.name == "DorrExit" && !(HoldingItem.name == "DeadGuyEye") && lightOn)
+        else if (objeto.name == "DorrExit" && HoldingItem.name != "DeadGuyEye" && lightOn)
         {
             textTimer = textTimerReset + 2;
             FeedbackText.text = "Hum, it is kind of a lock. It seems an eye scaner.";
@@ -398,7 +398,7 @@ public class Cena2 : MonoBehaviour
         }
         // The power box responds only while the lights are off, so a second fuse cannot be
         // inserted.
-        if (!lightOn) if (objeto.name == "FuseInput" && !(HoldingItem.name == "Fuse"))
+        if (!lightOn) if (objeto.name == "FuseInput" && HoldingItem.name != "Fuse")
             {
                 textTimer = textTimerReset + 3;
                 FeedbackText.text = "Hum...\nThis is the power box. Something is missing.";
@@ -417,7 +417,7 @@ public class Cena2 : MonoBehaviour
                 // the fuse goes in.
                 energyBox = objeto.transform;
             }
-        if (objeto.name == "BabyInput" && !(HoldingItem.name == "Brinquedinho"))
+        if (objeto.name == "BabyInput" && HoldingItem.name != "Brinquedinho")
         {
             textTimer = textTimerReset + 1;
             FeedbackText.text = "It looks like a babies toy.";
@@ -462,7 +462,7 @@ public class Cena2 : MonoBehaviour
         {
             // The kill only starts after the opening animation has finished; earlier taps just
             // show a warning.
-            if (!(objeto.GetComponent<Animation>().isPlaying))
+            if (!objeto.GetComponent<Animation>().isPlaying)
             {
                 objeto.GetComponent<Animation>().Play("GhostKilling");
                 objeto.tag = "Untagged";
