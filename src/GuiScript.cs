@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-#pragma warning disable 219, 162
-
 [System.Serializable]
 public class GuiScript : MonoBehaviour 
 {

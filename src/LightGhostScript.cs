@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable 219, 162
-
 [System.Serializable]
 public class LightGhostScript : MonoBehaviour 
 {
