@@ -76,8 +76,8 @@ namespace Host
                     case "key": Frame(NoTouch, Enum.Parse<KeyCode>(w[1], true)); Frame(NoTouch); return;
                     case "aim" when w.Length > 1: Aim(Name()); return;
                     case "slider": if (PauseMenuItem("Slider") is GameObject s) s.GetComponent<UISlider>().sliderValue = N(1); return;
-                    case "resume": PauseMenuItem("Resume")?.GetComponent<ButtonMessage>().Press(); Frame(NoTouch); return;
-                    case "ads": PauseMenuItem("Ads")?.GetComponent<ButtonMessage>().Press(); Frame(NoTouch); return;
+                    case "resume": PauseMenuItem("Resume")?.GetComponent<UIButtonMessage>().Press(); Frame(NoTouch); return;
+                    case "ads": PauseMenuItem("Ads")?.GetComponent<UIButtonMessage>().Press(); Frame(NoTouch); return;
                     case "print" when w.Length > 1: Print(Name()); return;
                 }
             }

@@ -9,7 +9,7 @@ using UnityEngine;
 namespace Host
 {
     /// <summary>NGUI's button message, as the pause menu's buttons are wired: it sends its message to its target.</summary>
-    public class ButtonMessage : MonoBehaviour
+    public class UIButtonMessage : MonoBehaviour
     {
         public GameObject target;
         public string functionName;
@@ -145,7 +145,7 @@ namespace Host
             p.drop = Button("DROP");
             var pause = Obj("PauseMenu", V(0, 0, 0));
             var slider = Obj("Slider", V(0, 0, 0), pause.transform).Add<UISlider>();
-            var resume = Obj("Resume", V(0, 0, 0), pause.transform).Add<ButtonMessage>();
+            var resume = Obj("Resume", V(0, 0, 0), pause.transform).Add<UIButtonMessage>();
             var ads = Obj("Ads", V(0, 0, 0), pause.transform);
             pause.SetActive(false);
 
@@ -175,7 +175,7 @@ namespace Host
             look.adLabel = ads.Add<UILabel>();
             resume.target = p.cam;
             resume.functionName = "Despausar";
-            var adsButton = ads.Add<ButtonMessage>();
+            var adsButton = ads.Add<UIButtonMessage>();
             adsButton.target = p.cam;
             adsButton.functionName = "AdOnOff";
             return p;
