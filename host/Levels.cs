@@ -345,16 +345,16 @@ namespace Host
             // The ghost door, its ghosts and the baby's cries; the light blinks on it while the power is on.
             var ghostDoor = Thing("PortaGhost", "Coletavel", V(-6, 1.4f, -12));
             Looping(ghostDoor, "weird noise");
-            var ga = ghostDoor.Anim(("PortaGhost", 2), ("LightPiscando", 1));
+            var ghostDoorAnimation = ghostDoor.Anim(("PortaGhost", 2), ("LightPiscando", 1));
             ghostDoor.Anim(houseDoor);
-            Clip(ga, "GhostKilling", 2, Calls("matarPlayer", 1.5f));
-            Clip(ga, "SumirFantasmsa", 2, Calls("destruirFantasma", 2));
-            var lg = ghostDoor.Add<LightGhostScript>();
-            lg.Player = p.cam;
-            lg.isLight = lg.isGhost = true;
-            lg.toyInput = babyInput.transform;
-            lg.ghosts = Enumerable.Range(1, 3).Select(i => Obj("Ghost" + i, V(-7 + i, 1, -15)).transform).ToArray();
-            lg.babySounds = Enumerable.Range(1, 2).Select(i => Obj("BabyCry" + i, V(-9 + 2 * i, 1, -6)))
+            Clip(ghostDoorAnimation, "GhostKilling", 2, Calls("matarPlayer", 1.5f));
+            Clip(ghostDoorAnimation, "SumirFantasmsa", 2, Calls("destruirFantasma", 2));
+            var lightGhost = ghostDoor.Add<LightGhostScript>();
+            lightGhost.Player = p.cam;
+            lightGhost.isLight = lightGhost.isGhost = true;
+            lightGhost.toyInput = babyInput.transform;
+            lightGhost.ghosts = Enumerable.Range(1, 3).Select(i => Obj("Ghost" + i, V(-7 + i, 1, -15)).transform).ToArray();
+            lightGhost.babySounds = Enumerable.Range(1, 2).Select(i => Obj("BabyCry" + i, V(-9 + 2 * i, 1, -6)))
                 .Select(o => { Looping(o, "baby crying"); return o.transform; }).ToArray();
 
             // The haunted house: the doors that move by themselves and the ghost that follows the player.
